@@ -66,7 +66,7 @@ public class AIController : CarController {
 		
 		EngineSettings.MaxSpeed = NormSpeed;
 	
-		ModuleTurbo.carSkiner = gameObject.GetComponent<CarSkiner>();
+		ModuleTurbo.carSkiner = gameObject.GetComponent<CarSkinController>();
 
 
 	}

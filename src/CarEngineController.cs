@@ -33,6 +33,12 @@ public class CarEngineController : MonoBehaviour {
 	private float _maxAngularVelocity = 4.0f;
 	
 	
+	public List<Rigidbody> Wheels {
+		get {
+			return _wheelsBodies;
+		}
+	}
+	
 	public float MaxAccel {
 		get {
 			return _maxAcceleration;

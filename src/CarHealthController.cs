@@ -33,6 +33,7 @@ public class CarHealthController : MonoBehaviour {
 		else {
 			Debug.LogError("HealthSlider is NULL");	
 		}
+		SkinUpdate();
 	}
 	
 	void OnDie() {
@@ -68,7 +69,7 @@ public class CarHealthController : MonoBehaviour {
 		
 		if(Mathf.Round(health) <= maxHeath * 0.6f && Mathf.Round(health) > maxHeath * 0.3f )
 		{			
-		if(gameObject.GetComponent<CarSkinController>().damageSkin != DamageSkinType.None) {
+		if(gameObject.GetComponent<CarSkinController>().damageSkin != DamageSkinType.GlassCrash) {
 			gameObject.GetComponent<CarSkinController>().setDamageSkin(DamageSkinType.GlassCrash);
 		}
 	}		

@@ -55,8 +55,7 @@ public class DailyBonusManager : MonoBehaviour
         else
         {
             System.TimeSpan span = new System.TimeSpan(diff);
-            // Hours leaves out whole days, so a 25-hour wait would show 01:00:00.
-            var time = string.Format("{0:00}:{1:00}:{2:00}", span.Hours, span.Minutes, span.Seconds);
+            var time = string.Format("{0:00}:{1:00}:{2:00}", (int)span.TotalHours, span.Minutes, span.Seconds);
             view.SetTimer(time);
         }
     }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    public void LoadLevel(string name)
+    {
+        Application.LoadLevel(name);
+    }
+}

@@ -1,0 +1,3 @@
+// The type of CarSkinController.skin, which nothing reads.
+public class Skin {
+}
