@@ -13,7 +13,6 @@ namespace UnityEngine {
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) {
             this.name = name;
             Scene.objects.Add(this);

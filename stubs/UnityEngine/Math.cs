@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): Vector3, Quaternion (euler angles only), Mathf, Random, Color32.
 using System;
-using System.Globalization;
 
 namespace UnityEngine {
     public struct Vector3 {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero => default;
         public static Vector3 up => new Vector3(0, 1, 0);
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
@@ -21,12 +19,10 @@ namespace UnityEngine {
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object o) => o is Vector3 v && this == v;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
     }
 
     public struct Quaternion {
         float x, y, z;
-        public static Quaternion identity => default;
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y, z = z };
         public Vector3 eulerAngles => new Vector3(Wrap(x), Wrap(y), Wrap(z));
         static float Wrap(float a) {
@@ -38,7 +34,6 @@ namespace UnityEngine {
 
     public static class Mathf {
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Floor(float f) => MathF.Floor(f);
         public static float Round(float f) => MathF.Round(f);
@@ -49,7 +44,6 @@ namespace UnityEngine {
     public static class Random {
         static readonly System.Random rng = new();
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
 
     public struct Color32 {

@@ -29,7 +29,6 @@ namespace UnityEngine {
 
     public struct RaycastHit {
         public float distance;
-        public Vector3 point;
     }
 
     public static class Physics {
@@ -40,7 +39,6 @@ namespace UnityEngine {
             var d = direction / len;
             if (origin.y < 0 || d.y >= 0) return false;
             hit.distance = origin.y / -d.y;
-            hit.point = origin + d * hit.distance;
             return true;
         }
     }
