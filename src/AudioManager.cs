@@ -29,16 +29,18 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public AudioSource Play(string name, float volume, bool loop)
     {
-        AudioClip clip = Clip(name);
-        if (!_soundOn || clip == null) return null;
+        if (!_soundOn) return null;
 
+        // Each sound keeps its source, and the source keeps the clip loaded the first time.
         AudioSource source;
         if (!_sources.TryGetValue(name, out source))
         {
+            AudioClip clip = Clip(name);
+            if (clip == null) return null;
             source = gameObject.AddComponent<AudioSource>();
+            source.clip = clip;
             _sources[name] = source;
         }
-        source.clip = clip;
         source.volume = volume;
         source.loop = loop;
         source.Play();
@@ -56,8 +58,9 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlayAsync(string name)
     {
+        if (!_soundOn) return;
         AudioClip clip = Clip(name);
-        if (!_soundOn || clip == null) return;
+        if (clip == null) return;
 
         AudioSource source = _asyncSources.Find(s => !s.isPlaying);
         if (source == null)

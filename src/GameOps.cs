@@ -30,17 +30,12 @@ public class GameOps : MonoBehaviour
     public AchiRewardsData AchiRewards = new AchiRewardsData();
     public int UpgradePrice;
 
-    private Dictionary<string, string> _values = new Dictionary<string, string>();
+    private Dictionary<string, string> _values;
 
     void Awake()
     {
-        var file = Resources.Load("GameOps") as TextAsset;
-        if (file == null) return;
-        foreach (string line in file.text.Split('\n'))
-        {
-            string[] pair = line.Split('=');
-            if (pair.Length == 2) _values[pair[0].Trim()] = pair[1].Trim();
-        }
+        _values = Utility.ReadValues("GameOps");
+        if (_values == null) return;
         // Each reward's key is "achi." and the achievement's name.
         foreach (var field in typeof(AchiRewardsData).GetFields())
             field.SetValue(AchiRewards, GetValue("achi." + field.Name));

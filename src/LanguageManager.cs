@@ -8,18 +8,13 @@ public class LanguageManager : MonoBehaviour
 {
     public string language = "en";
 
-    private Dictionary<string, string> _texts = new Dictionary<string, string>();
+    private Dictionary<string, string> _texts;
 
     void Awake()
     {
         // Only Russian has its own texts; every other system language reads the English ones.
         language = Application.systemLanguage == SystemLanguage.Russian ? "ru" : "en";
-        var file = Resources.Load("Languages/" + language) as TextAsset;
-        foreach (string line in file.text.Split('\n'))
-        {
-            int sep = line.IndexOf('=');
-            if (sep > 0) _texts[line.Substring(0, sep).Trim()] = line.Substring(sep + 1).Trim();
-        }
+        _texts = Utility.ReadValues("Languages/" + language);
     }
 
     /// <summary>
