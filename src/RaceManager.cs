@@ -67,6 +67,11 @@ public class RaceManager : MonoBehaviour {
 			ai.Finish();
 		}
 		
+		// The old ghost stops reading and lets go of its file before this run's record replaces it.
+		if(Ghost != null) {
+			Ghost.CloseFile();
+			Utility.SetActive(Ghost.gameObject, false);
+		}
 		// The ghost of this run is kept only when it was won.
 		CarShadowSaver saver = _car.GetComponent<CarShadowSaver>();
 		saver.StopRecord();
@@ -76,17 +81,16 @@ public class RaceManager : MonoBehaviour {
 		else {
 			saver.DeleteTempRecord();
 		}
-		if(Ghost != null) {
-			Ghost.CloseFile();
+		
+		if(win) {
+			CarHealthController health = _car.GetComponent<CarHealthController>();
+			float left = health.Health / health.maxHeath;
+			int stars = left > 2f / 3f ? 3 : (left > 1f / 3f ? 2 : 1);
+			Managers.Progress.WinLevel(Level.Pack, Level.Number, stars);
+			Managers.Achievements.AddRace();
+			Managers.Achievements.AddStars(Managers.Progress.GetAllPackStars);
 		}
-		
-		if(!win) return;
-		
-		CarHealthController health = _car.GetComponent<CarHealthController>();
-		float left = health.Health / health.maxHeath;
-		int stars = left > 2f / 3f ? 3 : (left > 1f / 3f ? 2 : 1);
-		Managers.Progress.WinLevel(Level.Pack, Level.Number, stars);
-		Managers.Achievements.AddRace();
-		Managers.Achievements.AddStars(Managers.Progress.GetAllPackStars);
+		// The race's counters (races, stars, flips) are kept for the next start.
+		Managers.Achievements.SaveAchiProgress();
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,7 @@ public class RaceTests : GameTest
         Assert.True(File.Exists(GhostFile));
         Restart();
         Assert.True(Managers.Progress.Level(1, 2).isOpened);
+        Assert.Equal(1, Managers.Achievements.Racer.current);
     }
 
     [Fact]
@@ -84,5 +86,25 @@ public class RaceTests : GameTest
 
         Lose();
         Assert.Equal(lines, File.ReadAllLines(GhostFile));
+
+        // A faster win while the ghost is mid-file: the ghost stops reading and hides.
+        StartRace();
+        ghost = Managers.Race.Ghost;
+        var log = new StringWriter();
+        var output = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Car.transform.position = Managers.Race.Finish.position;
+            Win();
+            Application.RunFor(0.1f);
+        }
+        finally
+        {
+            Console.SetOut(output);
+        }
+        Assert.False(ghost.gameObject.activeSelf);
+        Assert.DoesNotContain("Error", log.ToString());
+        Assert.True(File.ReadAllLines(GhostFile).Length < lines.Length);
     }
 }
