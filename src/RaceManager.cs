@@ -77,18 +77,16 @@ public class RaceManager : MonoBehaviour {
 		saver.StopRecord();
 		if(win) {
 			saver.SaveRecord();
-		}
-		else {
-			saver.DeleteTempRecord();
-		}
-		
-		if(win) {
+			
 			CarHealthController health = _car.GetComponent<CarHealthController>();
 			float left = health.Health / health.maxHeath;
 			int stars = left > 2f / 3f ? 3 : (left > 1f / 3f ? 2 : 1);
 			Managers.Progress.WinLevel(Level.Pack, Level.Number, stars);
 			Managers.Achievements.AddRace();
 			Managers.Achievements.AddStars(Managers.Progress.GetAllPackStars);
+		}
+		else {
+			saver.DeleteTempRecord();
 		}
 		// The race's counters (races, stars, flips) are kept for the next start.
 		Managers.Achievements.SaveAchiProgress();

@@ -52,6 +52,25 @@ public abstract class GameTest : IDisposable
         Application.RunFrame();
     }
 
+    /// <summary>
+    /// What the action printed: the engine's Debug lines and the plug-in's messages go to the console.
+    /// </summary>
+    protected static string Printed(Action action)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     protected static bool Playing(string sound)
     {
         return GameObject.Find("Managers").GetComponentsInChildren<AudioSource>().Any(s => s.isPlaying && s.clip.name == sound);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -22,14 +20,13 @@ public class PurchaseTests : GameTest
         Assert.Equal(16, InAppPurchaseManager.instance.productIds.Count);
         Assert.Contains(IOSNativeManager.Car4Multiplier, InAppPurchaseManager.instance.productIds);
 
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
         var coins = Find<GetCoinView>();
-        coins.SendMessage("Buy", GameObject.Find("2"));
-        Find<GadgetInfoView>().SendMessage("Buy");
-        Console.SetOut(console);
-        Assert.Contains("Connection Error", output.ToString());
+        string printed = Printed(() =>
+        {
+            coins.SendMessage("Buy", GameObject.Find("2"));
+            Find<GadgetInfoView>().SendMessage("Buy");
+        });
+        Assert.Contains("Connection Error", printed);
         Assert.False(coins.lockScreen.activeSelf);
         Assert.False(Find<GadgetInfoView>().lockScreen.activeSelf);
     }

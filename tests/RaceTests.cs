@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -90,21 +89,14 @@ public class RaceTests : GameTest
         // A faster win while the ghost is mid-file: the ghost stops reading and hides.
         StartRace();
         ghost = Managers.Race.Ghost;
-        var log = new StringWriter();
-        var output = Console.Out;
-        Console.SetOut(log);
-        try
+        string printed = Printed(() =>
         {
             Car.transform.position = Managers.Race.Finish.position;
             Win();
             Application.RunFor(0.1f);
-        }
-        finally
-        {
-            Console.SetOut(output);
-        }
+        });
         Assert.False(ghost.gameObject.activeSelf);
-        Assert.DoesNotContain("Error", log.ToString());
+        Assert.DoesNotContain("Error", printed);
         Assert.True(File.ReadAllLines(GhostFile).Length < lines.Length);
     }
 }
