@@ -133,7 +133,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 		// collect.
 		if(!File.Exists(Managers.Progress.FileAchiPath))  return;		// if this is not exists
 
-		StreamReader sr = new StreamReader(Managers.Progress.FileAchiPath);
+		using StreamReader sr = new StreamReader(Managers.Progress.FileAchiPath);
 
 		// 1-я строка: есть ли непросмотренные ачивки
 		string line = sr.ReadLine();                                // чтобы считать строку, вызовите метод ReadLine()

@@ -28,6 +28,7 @@ public class CarAudioController : MonoBehaviour {
 		foreach(ContactPoint contact in collision.contacts) {
 			if(!CollisionCheck.isCollides(wheelsTag, contact)) {
 				ExecuteOnCollision();	
+				break;
 			}
 		}
 		

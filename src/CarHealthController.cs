@@ -93,7 +93,7 @@ public class CarHealthController : MonoBehaviour {
 		if(Health > 0) {
 			Health -= maxHeath*0.01f*percent;
 		}
-		else if(_isAlive){
+		if(Health <= 0 && _isAlive){
 			OnDie();
 		}		
 	}	

@@ -101,7 +101,7 @@ public class DailyBonusManager : MonoBehaviour
             return;
         }
 
-        var _file = new System.IO.StreamReader(Managers.Progress.FileDailyPath);
+        using var _file = new System.IO.StreamReader(Managers.Progress.FileDailyPath);
         var _line = _file.ReadLine();
         if (_line == null) { _file.Close(); return; }
 

@@ -112,7 +112,6 @@ public class CarTests : GameTest
         Assert.Equal("glass_crash", skin.crashSkinRender.sharedMaterial.mainTexture.name);
         Hit(Car, body, 60f);
         Assert.Equal(DamageSkinType.FullCrash, skin.damageSkin);
-        Hit(Car, body, 60f);
         Assert.True(Managers.Race.LevelStarted);
         Hit(Car, body, 60f);
         Assert.False(Managers.Race.LevelStarted);
