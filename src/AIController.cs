@@ -3,13 +3,13 @@ using UnityEngine;
 public class AIController : CarController {
 	private Transform WheelF;
 	private Transform WheelB;
-	private float i = 0;
-	private int TempPos = 0;
+	private float _stuckCheckTime = 0;
+	private int _lastCheckedX = 0;
 	
 
 
 
-	private int counter = 0;
+	private int _stuckCount = 0;
 
 
 	private GameObject _mainCar;
@@ -27,13 +27,13 @@ public class AIController : CarController {
 	private bool _isSlow = false;
 	private bool _isFast = false;
 
-	private bool _ghostbool = false;
+	private bool _isGhost = false;
 	
-	int dir = 1;
+	int _rotateDirection = 1;
 	
 	private float flipDistance = 4.0f;
 	
-	private float _distanseToChangeLayer = 25.0f;
+	private float _distanceToChangeLayer = 25.0f;
 	
 	public void StartAI() {
 		OnAccelerate (1.0f);
@@ -46,13 +46,13 @@ public class AIController : CarController {
 		Managers.Race.EventGameStarted += StartAI;
 		_mainCar = GameObject.FindGameObjectWithTag("Car");
 		if(Managers.GameOps.isOn){
-			string[] ss = gameObject.name.Split('_');
-			string replacer = ss[2] + "_" + ss[3];
-			HealthSettings.MaxHealth = Managers.GameOps.GetCarParam(replacer, "health");
-			TurboSettings.MaxTurbo = Managers.GameOps.GetCarParam(replacer, "turbo");
-		MinSpeed = Managers.GameOps.GetCarParam(replacer, "speed", "min");
-		NormSpeed = Managers.GameOps.GetCarParam(replacer, "speed", "norm");
-		MaxSpeed = Managers.GameOps.GetCarParam(replacer, "speed", "max");
+			string[] nameParts = gameObject.name.Split('_');
+			string carName = nameParts[2] + "_" + nameParts[3];
+			HealthSettings.MaxHealth = Managers.GameOps.GetCarParam(carName, "health");
+			TurboSettings.MaxTurbo = Managers.GameOps.GetCarParam(carName, "turbo");
+		MinSpeed = Managers.GameOps.GetCarParam(carName, "speed", "min");
+		NormSpeed = Managers.GameOps.GetCarParam(carName, "speed", "norm");
+		MaxSpeed = Managers.GameOps.GetCarParam(carName, "speed", "max");
 
 		}
 		ModuleHealth.MaxValue = HealthSettings.MaxHealth;
@@ -71,7 +71,7 @@ public class AIController : CarController {
 
 	}
 	
-	private bool turbool = true;
+	private bool _turboReady = true;
 	
 	public override void AILogic() {
 		
@@ -99,58 +99,58 @@ public class AIController : CarController {
 
 		
 		
-		if(_distance > _distanseToChangeLayer && !_ghostbool) {
+		if(_distance > _distanceToChangeLayer && !_isGhost) {
 			//If big diferent - we make it as a ghost
-			_ghostbool = true;
-			GhostLayerActivate(_ghostbool);
+			_isGhost = true;
+			GhostLayerActivate(_isGhost);
 		}
 		
-		if(_distance < _distanseToChangeLayer && _ghostbool) {
+		if(_distance < _distanceToChangeLayer && _isGhost) {
 			//If low diferent - we back to normalness :)
-			_ghostbool = false;
+			_isGhost = false;
 			StartCoroutine("GhostOverWithDelay", 0.0f);	
 		}
 
 		
 		
 		
-		if(TurboSettings.Turbo == TurboSettings.MaxTurbo && turbool == true){
+		if(TurboSettings.Turbo == TurboSettings.MaxTurbo && _turboReady == true){
 			OnTurbo(true);
-			turbool = false;
+			_turboReady = false;
 		}
-		if(TurboSettings.Turbo < 1 && turbool == false){
+		if(TurboSettings.Turbo < 1 && _turboReady == false){
 			OnTurbo(false);
-			turbool = true;
+			_turboReady = true;
 		}
 		
 		
 		if(WheelB.position.x > WheelF.position.x) {
-			OnRotate(-dir);
-		} else if(TempPos!=(int)gameObject.transform.position.x) {
+			OnRotate(-_rotateDirection);
+		} else if(_lastCheckedX!=(int)gameObject.transform.position.x) {
 			OnRotate(0);
 			
 		}
 		
-		if (i>4) {
-			i = 0;
+		if (_stuckCheckTime>4) {
+			_stuckCheckTime = 0;
 		}
 		
-		if (i == 0) {		
-			if (TempPos == (int)gameObject.transform.position.x){
-			OnRotate(dir);
-			counter++;
+		if (_stuckCheckTime == 0) {		
+			if (_lastCheckedX == (int)gameObject.transform.position.x){
+			OnRotate(_rotateDirection);
+			_stuckCount++;
 			}
-			TempPos = (int)gameObject.transform.position.x;
+			_lastCheckedX = (int)gameObject.transform.position.x;
 		}
 		
-		i += Time.deltaTime;
+		_stuckCheckTime += Time.deltaTime;
 		
-		if (counter > 3){
-			dir = -dir;
-			counter = 0;
+		if (_stuckCount > 3){
+			_rotateDirection = -_rotateDirection;
+			_stuckCount = 0;
 		}
 		
-		EchoSounds();
+		CheckGroundDistance();
 		
 	}
 	
@@ -159,7 +159,7 @@ public class AIController : CarController {
 		
 	}
 	
-	public void EchoSounds() {
+	public void CheckGroundDistance() {
 		RaycastHit rayHit;
 		
 		if (Physics.Raycast(transform.position, -Vector3.up, out rayHit)) {
@@ -179,7 +179,7 @@ public class AIController : CarController {
 	
 	
 	public override void OnDie() {
-		ModuleTurbo.Enabled = ModuleEngine.Enabled = ModuleHealth.Enabled = ModuleTurbo.Enabled = false;
+		ModuleTurbo.Enabled = ModuleEngine.Enabled = ModuleHealth.Enabled = false;
 
     
     	Instantiate(prefabExplore, transform.position, transform.rotation);
