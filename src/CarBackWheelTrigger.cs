@@ -9,24 +9,24 @@ public class CarBackWheelTrigger : MonoBehaviour {
 		}
 	}
 	
-	void OnCollisionEnter(Collision collider) {
+	void OnCollisionEnter(Collision collision) {
 		if(CollisionEnterEvent != null) {
-			CollisionEnterEvent(collider);
+			CollisionEnterEvent(collision);
 		}
 	}
 	
-	void OnCollisionStay(Collision collider) {
+	void OnCollisionStay(Collision collision) {
 		if(CollisionStayEvent != null) {
 			CollisionStayEvent();
 		}
 	}
 	
 	
-	public event MyDelegate TriggerEnterEvent;
-	public event MyDelegateP CollisionEnterEvent;
-	public event MyDelegate CollisionStayEvent;
+	public event ContactHandler TriggerEnterEvent;
+	public event CollisionHandler CollisionEnterEvent;
+	public event ContactHandler CollisionStayEvent;
 	
-	public delegate void MyDelegate();
-    public delegate void MyDelegateP(Collision collider);
+	public delegate void ContactHandler();
+    public delegate void CollisionHandler(Collision collision);
 	
 }
