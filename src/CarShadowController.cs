@@ -10,7 +10,7 @@ public class CarShadowController : MonoBehaviour {
 	private StreamReader _sr;
 public Transform[] Wheels;	
 	private char _separator = ' ';
-	private bool temp = false;
+	private bool _isPlaying = false;
 	
 	
 	void Awake() {
@@ -34,19 +34,17 @@ public Transform[] Wheels;
 		
 		//Read Car Skin DATA
 		_sr.ReadLine();
-		
-		 _arraySplited = new String[3];
 	}
 	
 	void Update () {
 	
-		if(Managers.Race.LevelStarted && !temp){
-			temp = true;
+		if(Managers.Race.LevelStarted && !_isPlaying){
+			_isPlaying = true;
 			}
 	}
 	
 	void FixedUpdate () {
-		if(Time.timeScale!=0 && temp){
+		if(Time.timeScale!=0 && _isPlaying){
 		
 		
 		 _lineReaded = _sr.ReadLine();
@@ -63,7 +61,7 @@ public Transform[] Wheels;
 		transform.rotation = Quaternion.Euler(0,0,float.Parse(_arraySplited[2]));
 		
 		foreach (Transform trans in Wheels){
-		trans.rotation = Quaternion.Euler(0,0,(float)Byte.Parse(_arraySplited[3])*5);
+		trans.rotation = Quaternion.Euler(0,0,Byte.Parse(_arraySplited[3])*5);
 		}
 		}
 	}

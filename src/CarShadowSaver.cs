@@ -13,13 +13,13 @@ public class CarShadowSaver : MonoBehaviour {
 	
 	private StreamWriter _sw;
 	public Transform OneWheel;
-	private bool _tempBool = true;
+	private bool _waitingForStart = true;
 	
 	
 	
 	
 	
-	private bool normal;
+	private bool _isNormalLevel;
 	public bool IsStarted {
 		get {
 			return _isStarted;
@@ -30,8 +30,8 @@ public class CarShadowSaver : MonoBehaviour {
 	}
 	
 	void Awake() {
-		normal = Managers.Race.Level.TypeIsNormal;
-		if(normal){
+		_isNormalLevel = Managers.Race.Level.TypeIsNormal;
+		if(_isNormalLevel){
 		_filePath = Utility.SavePath + Application.loadedLevelName + "_Shadow.txt";
 		_fileTempPath = Utility.SavePath + Application.loadedLevelName + "_ShadowTemp.txt";
 		}
@@ -39,7 +39,7 @@ public class CarShadowSaver : MonoBehaviour {
 	
 	void Start () {
 		useGUILayout = false;
-       if(normal){
+       if(_isNormalLevel){
 		_sw = new StreamWriter(_fileTempPath);
 		//Write Car Skin DATA
 		_sw.WriteLine(String.Format("{0:F0}"+_separator+ "{1:F0}"+_separator+ "{2:F0}"+_separator+ "{3:F0}", Managers.Progress.ActiveCar, Managers.Progress.Car().Sticker, Managers.Progress.Car().Wheels, Managers.Progress.Car().Color_)); 
@@ -47,9 +47,9 @@ public class CarShadowSaver : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(Managers.Race.LevelStarted && _tempBool && normal){
+		if(Managers.Race.LevelStarted && _waitingForStart && _isNormalLevel){
 			StartRecord();
-			_tempBool = false;
+			_waitingForStart = false;
 			}
 	}
 	
