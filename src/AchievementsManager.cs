@@ -140,8 +140,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 		// Each null check stops at the end of the file. Achievements after that point keep their
 		// current values.
 		if(line == null) return;
-		string[] splitLine = new string[4];
-		splitLine = line.Split(SEP);
+		string[] splitLine = line.Split(SEP);
 		IsUnwatchedAchi = bool.Parse(splitLine[0]);
 
 		// 2-я строка: Achi CarCollector
@@ -492,7 +491,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 		if(CarCollector.current >= CarCollector.target) {         // если ачивка завершена
 			CarCollector.Complete();
 			if(isDebug) Debug.Log("CarCollector");
-			if(isPopup) ShowMassage("CarCollector");
+			if(isPopup) ShowMessage("CarCollector");
 		}
 	}
 
@@ -507,7 +506,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(RookieStuntman.current >= RookieStuntman.target) {
 				RookieStuntman.Complete();
 				if(isDebug) Debug.Log("RookieStuntman");
-				if(isPopup) ShowMassage("RookieStuntman");
+				if(isPopup) ShowMessage("RookieStuntman");
 			}
 		}
 
@@ -516,7 +515,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(SemiProStuntman.current >= SemiProStuntman.target) {
 				SemiProStuntman.Complete();
 				if(isDebug) Debug.Log("SemiProStuntman");
-				if(isPopup) ShowMassage("SemiProStuntman");
+				if(isPopup) ShowMessage("SemiProStuntman");
 			}
 		}
 		if(!StuntMaster.isComplete) {
@@ -524,7 +523,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(StuntMaster.current >= StuntMaster.target) {
 				StuntMaster.Complete();
 				if(isDebug) Debug.Log("StuntMaster");
-				if(isPopup) ShowMassage("StuntMaster");
+				if(isPopup) ShowMessage("StuntMaster");
 			}
 		}
 	}
@@ -539,7 +538,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(RichMan.current >= RichMan.target) {
 				RichMan.Complete();
 				if(isDebug) Debug.Log("RichMan");
-				if(isPopup) ShowMassage("RichMan");
+				if(isPopup) ShowMessage("RichMan");
 			}
 		}
 
@@ -548,7 +547,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(FatCat.current >= FatCat.target) {
 				FatCat.Complete();
 				if(isDebug) Debug.Log("FatCat");
-				if(isPopup) ShowMassage("FatCat");
+				if(isPopup) ShowMessage("FatCat");
 			}
 		}
 		if(!Tycoon.isComplete) {
@@ -556,7 +555,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(Tycoon.current >= Tycoon.target) {
 				Tycoon.Complete();
 				if(isDebug) Debug.Log("Tycoon");
-				if(isPopup) ShowMassage("Tycoon");
+				if(isPopup) ShowMessage("Tycoon");
 			}
 		}
 	}
@@ -568,7 +567,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 		if(Persistent.current >= Persistent.target) {
 			Persistent.Complete();
 			if(isDebug) Debug.Log("Persistent");
-			if(isPopup) ShowMassage("Persistent");
+			if(isPopup) ShowMessage("Persistent");
 		}
 	}
 	/// <summary>
@@ -582,7 +581,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(Racer.current >= Racer.target) {
 				Racer.Complete();
 				if(isDebug) Debug.Log("Racer");
-				if(isPopup) ShowMassage("Racer");
+				if(isPopup) ShowMessage("Racer");
 			}
 		}
 		if(!Lightning.isComplete) {
@@ -590,7 +589,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(Lightning.current >= Lightning.target) {
 				Lightning.Complete();
 				if(isDebug) Debug.Log("Lightning");
-				if(isPopup) ShowMassage("Lightning");
+				if(isPopup) ShowMessage("Lightning");
 			}
 		}
 		if(!Champion.isComplete) {
@@ -598,7 +597,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(Champion.current >= Champion.target) {
 				Champion.Complete();
 				if(isDebug) Debug.Log("Champion");
-				if(isPopup) ShowMassage("Champion");
+				if(isPopup) ShowMessage("Champion");
 			}
 		}
 	}
@@ -613,7 +612,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 		if(StarCollector.current >= StarCollector.target) {
 			StarCollector.Complete();
 			if(isDebug) Debug.Log("StarCollector");
-			if(isPopup) ShowMassage("StarCollector");
+			if(isPopup) ShowMessage("StarCollector");
 		}
 	}
 	/// <summary>
@@ -627,7 +626,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(DoubleFlip.current == DoubleFlip.target) {   // success
 				DoubleFlip.Complete();
 				if(isDebug) Debug.Log("DoubleFlip");
-				if(isPopup) ShowMassage("DoubleFlip");
+				if(isPopup) ShowMessage("DoubleFlip");
 			}
 		}
 
@@ -636,7 +635,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(TripleFlip.current == TripleFlip.target) {
 				TripleFlip.Complete();
 				if(isDebug) Debug.Log("TripleFlip");
-				if(isPopup) ShowMassage("TripleFlip");
+				if(isPopup) ShowMessage("TripleFlip");
 			}
 		}
 
@@ -645,7 +644,7 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 			if(QuadrupleFlip.current == QuadrupleFlip.target) {
 				QuadrupleFlip.Complete();
 				if(isDebug) Debug.Log("QuadrupleFlip");
-				if(isPopup) ShowMassage("QuadrupleFlip");
+				if(isPopup) ShowMessage("QuadrupleFlip");
 			}
 		}
 	}
@@ -656,19 +655,19 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 	/// Does nothing if the popup object or its component is not in the scene. The achievement is
 	/// still complete and saved by then.
 	/// </summary>
-	void ShowMassage(string achievments) {
+	void ShowMessage(string achievement) {
 		// Found by its object name, so renaming the popup in the scene stops every notice.
 		GameObject go = GameObject.Find("AchievementsPopup");
 		if(go == null) return;
 
-		var _AchievementsPopup = go.GetComponent<AchievementsPopup>();
-		if(_AchievementsPopup == null) return;
+		var popup = go.GetComponent<AchievementsPopup>();
+		if(popup == null) return;
 
 		string title = string.Empty;
 		int achIndex = 0;
 		// achIndex is the index the popup uses for display. It does not follow the line order of
 		// the save file. A name it does not know leaves index 0 and an empty title.
-		switch(achievments) {
+		switch(achievement) {
 		case "CarCollector":
 			achIndex = 10;
 			title = Managers.Language.GetTextValue("Achievements.CarCollector");				// Car Collector
@@ -732,6 +731,6 @@ public class AchievementsManager : Singleton<AchievementsManager> {
 		}
 
 		string description = Managers.Language.GetTextValue("Achievements.Unlocked");
-		_AchievementsPopup.Show(description, achIndex, title);
+		popup.Show(description, achIndex, title);
 	}
 }

@@ -105,10 +105,9 @@ public class DailyBonusManager : MonoBehaviour
         var _line = _file.ReadLine();
         if (_line == null) { _file.Close(); return; }
 
-        string[] splitString = new string[3]; 
         // The line looks like "2 False <ticks>". bool.Parse accepts the "True"/"False" text that
         // Save writes.
-        splitString = _line.Split(SEP);
+        string[] splitString = _line.Split(SEP);
         
         ActiveDay = int.Parse(splitString[0]);
         isCollect = bool.Parse(splitString[1]);

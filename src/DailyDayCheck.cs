@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class DailyDayCheck : MonoBehaviour
@@ -14,8 +13,6 @@ public class DailyDayCheck : MonoBehaviour
     Color32 c_green = new Color32(0, 100, 0, 255);
     Color32 c_orange = new Color32(100, 0, 0, 255);
     Color32 c_blue = new Color32(20, 67, 135, 255);
-
-    private static Dictionary<string, int> cs;
 
     /// <summary>
     /// The number passed in selects both the day label and the reward shown.

@@ -8,13 +8,13 @@ public class HelpView : MonoBehaviour
         rightLabel,
         leftLabel;
     
-    InterfaceContainer _cont;
+    InterfaceContainer _interfaceContainer;
     public InterfaceContainer interfaceContainer {
         get {
             // Cached after the first successful scene search. While no container exists, every
             // access searches the scene again.
-            if (_cont == null) _cont = (InterfaceContainer)FindObjectOfType(typeof(InterfaceContainer));
-            return _cont;
+            if (_interfaceContainer == null) _interfaceContainer = (InterfaceContainer)FindObjectOfType(typeof(InterfaceContainer));
+            return _interfaceContainer;
         }
     }
     

@@ -154,11 +154,11 @@ public class IOSNativeManager  {
 	
 	
 	private static void onProductBought(CEvent e) {
-		IOSStoreKitResponce responce = e.data as IOSStoreKitResponce;
-		Debug.Log("STORE KIT GOT BUY: " + responce.productIdentifier);
-		Debug.Log("RECIPT: " + responce.receipt);
+		IOSStoreKitResponce response = e.data as IOSStoreKitResponce;
+		Debug.Log("STORE KIT GOT BUY: " + response.productIdentifier);
+		Debug.Log("RECIPT: " + response.receipt);
 		
-		switch (responce.productIdentifier) {
+		switch (response.productIdentifier) {
 		case Moneytier1:
 			Managers.Native.BuyMoneytierPack(1);
 			break;
@@ -225,10 +225,10 @@ public class IOSNativeManager  {
 	}
 	
 	private static void onVerificationResponce(CEvent e) {
-		IOSStoreKitVerificationResponce responce = e.data as IOSStoreKitVerificationResponce;
+		IOSStoreKitVerificationResponce response = e.data as IOSStoreKitVerificationResponce;
 		getCoin.LockScreen(false);
 		gadgetInfoView.LockScreen(false);
-		Debug.Log("ORIJINAL JSON ON: " + responce.orijinalJSON);
+		Debug.Log("ORIJINAL JSON ON: " + response.orijinalJSON);
 		
 	}
 
